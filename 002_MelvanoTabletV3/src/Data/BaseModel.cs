@@ -1,0 +1,9 @@
+namespace Melvano.TabletV3.Data
+{
+    public class BaseModel : ModelMethods
+    {
+        public BaseModel()
+        {
+        }
+    }
+}

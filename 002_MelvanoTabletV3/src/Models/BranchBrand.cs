@@ -1,0 +1,13 @@
+namespace Melvano.TabletV3.Models
+{ 
+    public class BranchBrand
+    {
+        public int ID { get; set; }
+        public int Status { get; set; }
+        public string Modified { get; set; }
+        public int ModifiedUserID { get; set; }
+        public string LastSyncDate { get; set; }
+        public int BranchID { get; set; }
+        public int BrandID { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Melvano.TabletV3.Models
+{
+    public class CYRODEXFieldType
+    {
+        public int ID { get; set; }
+        public int Status { get; set; }
+        public string Modified { get; set; }
+        public int ModifiedUserID { get; set; }
+        public string LastSyncDate { get; set; }
+        public string CodeType { get; set; }
+        public string CodeName { get; set; }
+        public int? CodeValue { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Melvano.TabletV3.Models
+{
+    public class MarketingPackageElement
+    {
+        public int ID { get; set; }
+        public int Status { get; set; }
+        public string Modified { get; set; }
+        public int ModifiedUserID { get; set; }
+        public string LastSyncDate { get; set; }
+        public int MarketingPackageID { get; set; }
+        public int MarketingElementID { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using SQLite;
+
+namespace Melvano.TabletV3.Models
+{
+    [Table("TemplatePhoto")]
+    public class TemplatePhoto
+    {
+        public int ID { get; set; }
+        [NotNullAttribute]
+        public int Status { get; set; }
+        [NotNullAttribute]
+        public string Modified { get; set; }
+        [NotNullAttribute]
+        public int ModifiedUserID { get; set; }
+        public string LastSyncDate { get; set; }
+        [NotNullAttribute]
+        public int TemplateID { get; set; }
+        [NotNullAttribute]
+        public int SortOrder { get; set; }
+        [NotNullAttribute]
+        public decimal Width { get; set; }
+        [NotNullAttribute]
+        public decimal Length { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Melvano.TabletV3.Models
+{
+    public class ThirdPartyApp : Data.ModelMethods
+    {
+        //Properties
+        public string Name { get; set; }
+        public Dictionary<string, string> Parameter { get; set; }
+    }
+}
