@@ -35,7 +35,7 @@ namespace Melvano.TabletV3
         /// each user has their own sql connection
         /// ex. FileSystem.AppDataDirectory/Profiles/CompanyCode_Userid/Melvano_User.db
         /// </summary>
-        private string UserDatabasePath
+        public string UserDatabasePath
         {
             get
             {

@@ -2,12 +2,10 @@ using System;
 using System.Diagnostics;
 using System.Threading.Tasks;
 using Windows.ApplicationModel;
-using Windows.ApplicationModel.Core;
-using Windows.Management.Deployment;
 using Windows.Storage;
 using Windows.System;
-using Windows.UI.Core;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Melvano.XamarinTablet.UWP.BaseAppIntegration))]
 namespace Melvano.XamarinTablet.UWP
 {
     public class BaseAppIntegration : Melvano.TabletV3.IBaseAppIntegration

@@ -9,6 +9,7 @@ using Windows.UI.Notifications;
 using Melvano.TabletV3;
 using Windows.Data.Xml.Dom;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Melvano.XamarinTablet.UWP.BaseAppUtilities))]
 namespace Melvano.XamarinTablet.UWP
 {
    public class BaseAppUtilities : Melvano.TabletV3.IBaseAppUtilities

@@ -1,3 +1,4 @@
+[assembly: Xamarin.Forms.Dependency(typeof(Melvano.XamarinTablet.UWP.BaseUrl))]
 namespace Melvano.XamarinTablet.UWP
 {
     public class BaseUrl : Melvano.TabletV3.IBaseUrl

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Windows.Storage;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Melvano.XamarinTablet.UWP.DeviceInfo))]
 namespace Melvano.XamarinTablet.UWP
 {
     public class DeviceInfo : Melvano.TabletV3.IDeviceInfo

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Melvano.TabletV3.EmbeddedWS.Controllers;
-using Melvano.TabletV3.Interfaces;
 using EmbedIO;
 using EmbedIO.Actions;
 using EmbedIO.Files;
@@ -35,7 +34,7 @@ namespace  Melvano.TabletV3.EmbeddedWS
             BoundFilePath = MelvanoApp.Instance.AppDataFilePath;
             BoundAppPath = MelvanoApp.Instance.AppInstallationPath;
             // Our web server is disposable.
-            using var server = CreateWebServer(URL);
+            var server = CreateWebServer(URL);
             Task.Factory.StartNew((async () =>
             {
                 System.Diagnostics.Debug.WriteLine("Starting Server");
@@ -46,7 +45,7 @@ namespace  Melvano.TabletV3.EmbeddedWS
         public static void RestartServer()
         {
            // Our web server is disposable.
-            using var server = CreateWebServer(URL); 
+            var server = CreateWebServer(URL); 
             Thread.Sleep(800);
             Task.Factory.StartNew((async () =>
             {
@@ -80,6 +79,9 @@ namespace  Melvano.TabletV3.EmbeddedWS
                         .WithController<SQLController>()
                         .WithController<StorageController>()
                         .WithController<DeviceController>()
+                        .WithController<HomeController>()
+                        .WithController<SystemUserController>()
+                        .WithController<PropertyJobController>()
                   )
                     // Here we mount a directory to serve static files.
                     .WithStaticFolder("/", BoundAppPath, true);

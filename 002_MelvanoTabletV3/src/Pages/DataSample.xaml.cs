@@ -1,6 +1,7 @@
 /*
  * Fills the page's card list with system users each time the page appears. OnAppearing constructs
- * the app object, points the local server's database and file paths at its data folder, then asks
+ * the app object, points the local server's database at that user's database and its file path at
+ * the data folder, then asks
  * the user controller for the users and binds them to the collection view, whose template shows
  * each user's Address1. Any failure is only written to debug output, and the list stays as it was.
  */
@@ -29,7 +30,7 @@ namespace Melvano.TabletV3.Pages
         protected override async void OnAppearing()
         {
             var app = new MelvanoApp(4034, "COMP12345");
-            AppLocalServer.BoundDatabasePath = MelvanoApp.Instance.AppDataFilePath;
+            AppLocalServer.BoundDatabasePath = MelvanoApp.Instance.UserDatabasePath;
             AppLocalServer.BoundFilePath = MelvanoApp.Instance.AppDataFilePath;
 
             try

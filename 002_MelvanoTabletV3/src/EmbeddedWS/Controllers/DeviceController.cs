@@ -5,7 +5,6 @@ using EmbedIO;
 using EmbedIO.Routing;
 using EmbedIO.WebApi;
 using Xamarin.Forms;
-using Melvano.TabletV3.Enum;   
 using Melvano.TabletV3.Models;
 using Melvano.TabletV3.Shared;
 using Melvano.TabletV3.Utilities;

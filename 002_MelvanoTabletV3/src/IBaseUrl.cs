@@ -1,0 +1,8 @@
+namespace Melvano.TabletV3
+{
+    public interface IBaseUrl
+    {
+        string Get();
+        string GetAbsolute();
+    }
+}

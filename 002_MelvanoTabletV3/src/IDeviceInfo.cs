@@ -1,0 +1,7 @@
+namespace Melvano.TabletV3
+{
+    public interface IDeviceInfo
+    {
+        string UUID();
+    }
+}

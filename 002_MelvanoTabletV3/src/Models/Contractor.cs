@@ -1,0 +1,11 @@
+namespace Melvano.TabletV3.Models
+{
+    public class Contractor
+    {
+        public int ID { get; set; }
+        public int Status { get; set; }
+        public string Modified { get; set; }
+        public int ModifiedUserID { get; set; }
+        public string LastSyncDate { get; set; }
+    }
+}
