@@ -455,11 +455,12 @@ namespace Melvano.TabletV3
 
         public void UISyncProgress(ProfileSyncStatus syncStatus)
         {
+            string status = syncStatus.ToJSON();
             Device.BeginInvokeOnMainThread(() =>
             {
                 // The status is serialized to JSON and passed directly as an object argument, not
                 // as a string.
-                HybridApp.Instance.ExecuteScript($@"AppHelper.DisplayProgress(" + syncStatus.ToJSON() + ");");
+                HybridApp.Instance.ExecuteScript($@"AppHelper.DisplayProgress(" + status + ");");
             });
         }
     }

@@ -24,8 +24,8 @@ namespace UwpHost
             new Program();
             MessagingCenter.Subscribe<Page, AlertArguments>(Current, Page.AlertSignalName, (page, alert) =>
             {
-                Console.WriteLine($"alert: {alert.Title}: {alert.Message} [{alert.Accept}/{alert.Cancel}]");
                 OpenAlert = alert;
+                Console.WriteLine($"alert: {alert.Title}: {alert.Message} [{alert.Accept}/{alert.Cancel}]");
             });
             Device.BeginInvokeOnMainThread(() =>
             {

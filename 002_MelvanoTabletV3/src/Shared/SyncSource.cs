@@ -12,7 +12,7 @@ namespace Melvano.TabletV3.Shared
 {
     public class SyncSource
     {
-        public const String MelvanoAPI = "https://sync.example/";
+        public static readonly String MelvanoAPI = Environment.GetEnvironmentVariable("MELVANO_SYNC_API") ?? "https://sync.example/";
         private readonly SQLManager Manager;
         private readonly WebClient Client;
 

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Melvano.Tests
+{
+    /// <summary>
+    /// The desktop program (001) as it runs: BackgroundProcess.exe under Mono and Xvfb, one request
+    /// written on its standard input, its reply and what it left on disk checked.
+    /// </summary>
+    public sealed class DesktopProcessTests : IDisposable
+    {
+#if DEBUG
+        private const string Configuration = "Debug";
+#else
+        private const string Configuration = "Release";
+#endif
+        private static readonly string Exe = TabletHost.Root + "/001_MelvanoTrestle/src/BackgroundProcess/bin/" + Configuration + "/net48/BackgroundProcess.exe";
+
+        private readonly string dir = Directory.CreateTempSubdirectory("melvano-desktop-").FullName;
+
+        public DesktopProcessTests()
+        {
+            // ScribeApp starts Scribe.exe in @"C:\Program Files (x86)\Scribe Sketch"; Mono takes it as this
+            // relative folder of the process's working folder, and the child fails if it is missing.
+            Directory.CreateDirectory(dir + "/C:/Program Files (x86)/Scribe Sketch");
+        }
+
+        public void Dispose() => Directory.Delete(dir, true);
+
+        [Fact]
+        public void GenericRunsTheProgramAndExits()
+        {
+            var (lines, exited) = Run("Generic", new { AppDataPath = dir, EXEPath = "/usr/bin/touch", Arguments = dir + "/made" });
+            Assert.Contains("{\"response\":\"DONE\"}", lines);
+            Assert.True(exited);
+            Assert.True(File.Exists(dir + "/made"));
+        }
+
+        [Fact]
+        public void PresenterStartsThePresentation()
+        {
+            var (lines, exited) = Run("Presenter", new { ExecutablePath = "/usr/bin/touch", PresentationPath = dir + "/show" });
+            Assert.Contains("{\"response\":\"DONE\"}", lines);
+            Assert.True(exited);
+            Assert.True(File.Exists(dir + "/show"));
+        }
+
+        [Fact]
+        public void DocumentsPassesTheThreePaths()
+        {
+            var (lines, exited) = Run("Documents", new { ExePath = "/usr/bin/touch", OutputPath = dir + "/out", LayoutPath = dir + "/layout", DataPath = dir + "/data" });
+            Assert.Contains("{\"response\":\"DONE\"}", lines);
+            Assert.True(exited);
+            Assert.All(new[] { "/out", "/layout", "/data" }, name => Assert.True(File.Exists(dir + name)));
+        }
+
+        [Fact]
+        public void ScribeRunsScribeSketchAndLogs()
+        {
+            var (lines, exited) = Run("Scribe", new { output = dir + "/sketch", action = "edit", sketchName = "plan" });
+            Assert.Contains("{\"response\":\"DONE\"}", lines);
+            Assert.True(exited);
+            var args = File.ReadAllLines(dir + "/sketch/Scribe.args");
+            Assert.Contains("-action=edit", args);
+            Assert.Contains("-sketchName=plan", args);
+            Assert.Single(Directory.GetFiles(dir + "/sketch/Logs", "Activity_*.log"));
+        }
+
+        [Fact]
+        public void ScribeSyncRunsScribeSketch()
+        {
+            var (lines, exited) = Run("ScribeSync", new { output = dir + "/sync", action = "sync" });
+            Assert.Contains("{\"response\":\"DONE\"}", lines);
+            Assert.True(exited);
+            Assert.Equal(new[] { "-output=" + dir + "/sync", "-action=sync" }, File.ReadAllLines(dir + "/sync/Scribe.args"));
+        }
+
+        [Fact]
+        public void QuickSketchEndsInItsErrorLog()
+        {
+            var (lines, exited) = Run("QuickSketch", new { Path = "", ScreenSize = "", Icad = dir + "/plan.icad", WorkingDirectory = dir });
+            Assert.Contains("{\"response\":\"DONE\"}", lines);
+            Assert.True(exited);
+            Assert.NotEmpty(File.ReadAllText(Directory.GetFiles(dir, "Error__*.log").Single()));
+        }
+
+        [Fact]
+        public void UnknownNameGetsAnEmptyReplyAndTheWindowStays()
+        {
+            var (lines, exited) = Run("Nothing", new { });
+            Assert.Contains("{\"response\":\"\"}", lines);
+            Assert.False(exited);
+        }
+
+        // Starts the program in the test's folder with the Scribe stand-in on PATH, writes the request,
+        // and returns the lines printed up to the reply and whether it then exited with 0 (it is killed
+        // if it has not).
+        private (List<string> Lines, bool Exited) Run(string name, object parameter)
+        {
+            var start = new ProcessStartInfo("xvfb-run", "-a mono \"" + Exe + "\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                WorkingDirectory = dir
+            };
+            start.Environment["PATH"] = TabletHost.Root + "/stubs/bin:" + Environment.GetEnvironmentVariable("PATH");
+            start.Environment["MONO_IOMAP"] = "all";
+            using var process = Process.Start(start);
+            try
+            {
+                string request = JsonConvert.SerializeObject(new { Name = name, Parameter = parameter });
+                process.StandardInput.WriteLine(JsonConvert.SerializeObject(new { request }));
+                process.StandardInput.Close();
+                var lines = new List<string>();
+                var read = Task.Run(() =>
+                {
+                    string line;
+                    while ((line = process.StandardOutput.ReadLine()) != null && !line.StartsWith("{\"response\""))
+                        lines.Add(line);
+                    lines.Add(line);
+                });
+                Assert.True(read.Wait(TimeSpan.FromSeconds(60)), "no reply");
+                bool exited = process.WaitForExit(5000);
+                return (lines, exited && process.ExitCode == 0);
+            }
+            finally
+            {
+                if (!process.HasExited)
+                    process.Kill(true);
+            }
+        }
+    }
+}
