@@ -323,7 +323,7 @@ namespace Melvano.TabletV3.Shared
                         retVal = SQLManager.ExecuteQuery<TermsAndConditionListVM>(QueryString, Params);  
                         break;
                     default:
-                        retVal = SQLManager.ExecuteQuery<Dictionary<string, Object>>(QueryString, new Dictionary<string, object>());
+                        retVal = SQLManager.ExecuteQuery<Dictionary<string, Object>>(QueryString, Params);
                         break;
                 }
 

@@ -71,6 +71,16 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
             String resp = "";
             try
             {
+                Directory.CreateDirectory(DestinationFoldername);
+                foreach (string dir in Directory.GetDirectories(SourceFoldername, "*", SearchOption.AllDirectories))
+                {
+                    Directory.CreateDirectory(Path.Combine(DestinationFoldername, Path.GetRelativePath(SourceFoldername, dir)));
+                }
+                foreach (string fil in Directory.GetFiles(SourceFoldername, "*", SearchOption.AllDirectories))
+                {
+                    File.Copy(fil, Path.Combine(DestinationFoldername, Path.GetRelativePath(SourceFoldername, fil)), true);
+                }
+                resp = DestinationFoldername;
             }
             catch (Exception e)
             {
