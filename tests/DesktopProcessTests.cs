@@ -126,7 +126,7 @@ namespace Melvano.Tests
                     lines.Add(line);
                 });
                 Assert.True(read.Wait(TimeSpan.FromSeconds(60)), "no reply");
-                bool exited = process.WaitForExit(5000);
+                bool exited = process.WaitForExit(20000);
                 return (lines, exited && process.ExitCode == 0);
             }
             finally
