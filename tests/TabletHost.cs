@@ -24,10 +24,12 @@ namespace Melvano.Tests
         private readonly BlockingCollection<string> incoming = new BlockingCollection<string>();
         private readonly Process process;
 
-        public TabletHost(Dictionary<string, string> environment = null)
+        /// <param name="xvfb">started under `xvfb-run -a`, for the desktop process's window</param>
+        public TabletHost(Dictionary<string, string> environment = null, bool xvfb = false)
         {
             Directory.CreateDirectory(LocalState);
-            var start = new ProcessStartInfo("dotnet", Root + "/stubs/UwpHost/bin/" + Configuration + "/net10.0/UwpHost.dll")
+            string dll = Root + "/stubs/UwpHost/bin/" + Configuration + "/net10.0/UwpHost.dll";
+            var start = new ProcessStartInfo(xvfb ? "xvfb-run" : "dotnet", xvfb ? "-a dotnet \"" + dll + "\"" : dll)
             {
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,

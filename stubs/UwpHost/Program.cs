@@ -104,14 +104,22 @@ namespace UwpHost
 
         /// <summary>
         /// The full-trust process has connected to "CommunicationService": send it the request
-        /// that the app left in params.txt and print its reply
+        /// that the app left in params.txt and print its reply (a failure, such as no params.txt yet,
+        /// is printed on standard error and the app goes on)
         /// </summary>
         protected override async void OnBackgroundActivated(AppServiceConnection connection)
         {
-            var message = new ValueSet();
-            message.Add("request", File.ReadAllText(ApplicationData.Current.LocalFolder.Path + "/params.txt"));
-            var response = await connection.SendMessageAsync(message);
-            Console.WriteLine("reply: " + JsonConvert.SerializeObject(response.Message));
+            try
+            {
+                var message = new ValueSet();
+                message.Add("request", File.ReadAllText(ApplicationData.Current.LocalFolder.Path + "/params.txt"));
+                var response = await connection.SendMessageAsync(message);
+                Console.WriteLine("reply: " + JsonConvert.SerializeObject(response.Message));
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine(ex);
+            }
         }
     }
 }
