@@ -45,7 +45,8 @@ namespace Melvano.Tests
         [Fact]
         public void PresenterStartsThePresentation()
         {
-            var (lines, exited) = Run("Presenter", new { ExecutablePath = "/usr/bin/touch", PresentationPath = dir + "/show" });
+            // A presentation stays open while it is shown; one that has already ended fails WaitForInputIdle.
+            var (lines, exited) = Run("Presenter", new { ExecutablePath = "/bin/sh", PresentationPath = "-c \"touch '" + dir + "/show'; sleep 3\"" });
             Assert.Contains("{\"response\":\"DONE\"}", lines);
             Assert.True(exited);
             Assert.True(File.Exists(dir + "/show"));
