@@ -99,6 +99,19 @@ namespace Melvano.Tests
             Assert.False(exited);
         }
 
+        [Fact]
+        public void DesktopBridgeLinkRunsTheLinkTest()
+        {
+            string bin = TabletHost.Root + "/004_MelvanoTabletV3Desktop/src/bin/" + Configuration + "/net48/";
+            var start = new ProcessStartInfo("csharp") { RedirectStandardOutput = true };
+            foreach (string arg in new[] { "-r:" + bin + "Melvano.TabletV3.Desktop.dll", "-r:" + bin + "BackgroundProcess.exe", "-e", "Melvano.TabletV3.Desktop.DesktopBridge.Link(); print(\"linked\");" })
+                start.ArgumentList.Add(arg);
+            using var process = Process.Start(start);
+            Assert.Equal("linked", process.StandardOutput.ReadToEnd().Trim());
+            process.WaitForExit();
+            Assert.Equal(0, process.ExitCode);
+        }
+
         // Starts the program in the test's folder with the Scribe stand-in on PATH, writes the request,
         // and returns the lines printed up to the reply and whether it then exited with 0 (it is killed
         // if it has not).
