@@ -15,12 +15,7 @@ namespace Melvano.Tests
     /// </summary>
     public sealed class DesktopProcessTests : IDisposable
     {
-#if DEBUG
-        private const string Configuration = "Debug";
-#else
-        private const string Configuration = "Release";
-#endif
-        private static readonly string Exe = TabletHost.Root + "/001_MelvanoTrestle/src/BackgroundProcess/bin/" + Configuration + "/net48/BackgroundProcess.exe";
+        private static readonly string Exe = TabletHost.Root + "/001_MelvanoTrestle/src/BackgroundProcess/bin/" + TabletHost.Configuration + "/net48/BackgroundProcess.exe";
 
         private readonly string dir = Directory.CreateTempSubdirectory("melvano-desktop-").FullName;
 
@@ -102,7 +97,7 @@ namespace Melvano.Tests
         [Fact]
         public void DesktopBridgeLinkRunsTheLinkTest()
         {
-            string bin = TabletHost.Root + "/004_MelvanoTabletV3Desktop/src/bin/" + Configuration + "/net48/";
+            string bin = TabletHost.Root + "/004_MelvanoTabletV3Desktop/src/bin/" + TabletHost.Configuration + "/net48/";
             var start = new ProcessStartInfo("csharp") { RedirectStandardOutput = true };
             foreach (string arg in new[] { "-r:" + bin + "Melvano.TabletV3.Desktop.dll", "-r:" + bin + "BackgroundProcess.exe", "-e", "Melvano.TabletV3.Desktop.DesktopBridge.Link(); print(\"linked\");" })
                 start.ArgumentList.Add(arg);

@@ -47,7 +47,7 @@ namespace Melvano.Tests
             host.StartUp();
             Assert.DoesNotContain(host.Lines, line => line.Contains("DisplayProgress"));
 
-            using var server = Process.Start(new ProcessStartInfo("dotnet", TabletHost.Root + "/stubs/SyncServer/bin/" + Configuration + "/net10.0/SyncServer.dll " + port + " " + uploads) { RedirectStandardOutput = true });
+            using var server = Process.Start(new ProcessStartInfo("dotnet", TabletHost.Root + "/stubs/SyncServer/bin/" + TabletHost.Configuration + "/net10.0/SyncServer.dll " + port + " " + uploads) { RedirectStandardOutput = true });
             try
             {
                 Assert.Contains("listening", server.StandardOutput.ReadLine());
@@ -101,11 +101,5 @@ namespace Melvano.Tests
             listener.Stop();
             return port;
         }
-
-#if DEBUG
-        const string Configuration = "Debug";
-#else
-        const string Configuration = "Release";
-#endif
     }
 }

@@ -114,9 +114,9 @@ namespace Melvano.Tests
         }
 
 #if DEBUG
-        private const string Configuration = "Debug";
+        internal const string Configuration = "Debug";
 #else
-        private const string Configuration = "Release";
+        internal const string Configuration = "Release";
 #endif
 
         private static string FindRoot()
