@@ -169,8 +169,14 @@ namespace Melvano.Tests
             Assert.Equal("remote text", File.ReadAllText(d + "/f.txt"));
             Assert.Equal(d + "/p.zip", Call("FileSystem/DownloadZip", new { FileUrl = remote.Url + "p.zip", DownloadFilename = d + "/p.zip" }));
             Assert.Equal(zip.ToArray(), File.ReadAllBytes(d + "/p.zip"));
-            Assert.Contains("ProgressTotal:" + zip.Length, host.WaitFor("AppContext.displayprogress({Stage:11"));
-            host.WaitFor("AppContext.displayprogress({Stage:12,CurrentStatus:'Opening Package...'});");
+            // The download's progress and completion events come from the thread pool, in either order.
+            string opening = "AppContext.displayprogress({Stage:12,CurrentStatus:'Opening Package...'});";
+            string downloaded = "ProgressCurrent:" + zip.Length + ",ProgressTotal:" + zip.Length;
+            var progress = new List<string>();
+            while (!progress.Any(line => line.Contains(opening)) || !progress.Any(line => line.Contains(downloaded)))
+            {
+                progress.Add(host.WaitFor("AppContext.displayprogress({Stage:1"));
+            }
 
             Assert.Equal("DONE", Call("FileSystem/ExtractZip", new { SourceFilename = d + "/p.zip", OutputDirectory = d + "/out", DatabaseName = "U.db", DatabasePath = d + "/db" }));
             Assert.Equal("in zip", File.ReadAllText(d + "/out/sub/f.txt"));
