@@ -84,12 +84,12 @@ namespace MelvanoTrestle
         {
             lock (pending)
             {
+                // Always posted: under Mono, InvokeRequired is false until the handle's creation
+                // has returned, so it cannot tell the window's thread apart in the meantime.
                 if (!handleReady)
                     pending.Add(action);
-                else if (InvokeRequired)
-                    BeginInvoke(action);
                 else
-                    action();
+                    BeginInvoke(action);
             }
         }
     }
