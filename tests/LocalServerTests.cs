@@ -5,7 +5,6 @@ using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -403,10 +402,7 @@ namespace Melvano.Tests
 
             public Remote()
             {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                Url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
-                probe.Stop();
+                Url = $"http://127.0.0.1:{TabletHost.FreePort()}/";
                 listener.Prefixes.Add(Url);
                 listener.Start();
                 Task.Run(async () =>

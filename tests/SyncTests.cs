@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Melvano.TabletV3.Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -22,7 +20,7 @@ namespace Melvano.Tests
         [Fact]
         public void SynchronizeUploadsChangedPropertyJobsWithTheirRows()
         {
-            int port = FreePort();
+            int port = TabletHost.FreePort();
             using var host = new TabletHost(new Dictionary<string, string> { { "MELVANO_SYNC_API", "http://127.0.0.1:" + port + "/" } });
             var uploads = Directory.CreateDirectory(host.LocalState + "/../uploads").FullName;
             host.StartUp();
@@ -91,15 +89,6 @@ namespace Melvano.Tests
             request["ModelName"] = model;
             request["IncomingRecord"] = JObject.FromObject(record);
             Assert.Equal("1", TabletHost.Post("SQL/InsertRecord", request.ToString()));
-        }
-
-        static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
     }
 }

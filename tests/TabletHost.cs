@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
@@ -87,6 +89,18 @@ namespace Melvano.Tests
         }
 
         public static string Get(string path) => Http.GetStringAsync(path).Result;
+
+        /// <summary>
+        /// A port on 127.0.0.1 that nothing listens on now, for a server a test starts
+        /// </summary>
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
 
         private static void WaitForServer()
         {
