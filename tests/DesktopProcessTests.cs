@@ -59,22 +59,45 @@ namespace Melvano.Tests
         [Fact]
         public void ScribeRunsScribeSketchAndLogs()
         {
-            var (lines, exited) = Run("Scribe", new { output = dir + "/sketch", action = "edit", sketchName = "plan" });
+            // Folder and sketch names with spaces reach Scribe whole.
+            var (lines, exited) = Run("Scribe", new { output = dir + "/my sketch", action = "edit", sketchName = "plan 2" });
             Assert.Contains("{\"response\":\"DONE\"}", lines);
             Assert.True(exited);
-            var args = File.ReadAllLines(dir + "/sketch/Scribe.args");
+            var args = File.ReadAllLines(dir + "/my sketch/Scribe.args");
             Assert.Contains("-action=edit", args);
-            Assert.Contains("-sketchName=plan", args);
-            Assert.Single(Directory.GetFiles(dir + "/sketch/Logs", "Activity_*.log"));
+            Assert.Contains("-sketchName=plan 2", args);
+            Assert.Single(Directory.GetFiles(dir + "/my sketch/Logs", "Activity_*.log"));
         }
 
         [Fact]
         public void ScribeSyncRunsScribeSketch()
         {
-            var (lines, exited) = Run("ScribeSync", new { output = dir + "/sync", action = "sync" });
+            var (lines, exited) = Run("ScribeSync", new { output = dir + "/sync dir", action = "sync" });
             Assert.Contains("{\"response\":\"DONE\"}", lines);
             Assert.True(exited);
-            Assert.Equal(new[] { "-output=" + dir + "/sync", "-action=sync" }, File.ReadAllLines(dir + "/sync/Scribe.args"));
+            Assert.Equal(new[] { "-output=" + dir + "/sync dir", "-action=sync" }, File.ReadAllLines(dir + "/sync dir/Scribe.args"));
+        }
+
+        [Fact]
+        public void ScribeRunAndRun2PassEachCredentialWhole()
+        {
+            string bin = TabletHost.Root + "/001_MelvanoTrestle/src/MelvanoTrestle/bin/" + TabletHost.Configuration + "/net48/";
+            string call = "(\"" + dir + "/{0}\", \"7\", \"Ann Lee\", \"open sesame\", \"t\", \"edit\", \"plan\", \"9\", \"true\");";
+            var start = new ProcessStartInfo("csharp") { RedirectStandardOutput = true, WorkingDirectory = dir };
+            start.Environment["PATH"] = TabletHost.Root + "/stubs/bin:" + Environment.GetEnvironmentVariable("PATH");
+            start.Environment["MONO_IOMAP"] = "all";
+            foreach (string arg in new[] { "-r:" + bin + "MelvanoTrestle.dll", "-e", "var app = new MelvanoTrestle.ScribeApp(); app.Run" + string.Format(call, "run") + " app.Run2" + string.Format(call, "run2") })
+                start.ArgumentList.Add(arg);
+            using (var process = Process.Start(start))
+            {
+                process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+            }
+            foreach (string output in new[] { "/run", "/run2" })
+            {
+                var args = File.ReadAllLines(dir + output + "/Scribe.args");
+                Assert.Equal(new[] { "-username=Ann Lee", "-password=open sesame" }, args.Skip(2).Take(2));
+            }
         }
 
         [Fact]

@@ -31,8 +31,8 @@ namespace MelvanoTrestle
 
                 FileInfo MyFile = new FileInfo(icad);
                 FileSecurity fileSecurity = MyFile.GetAccessControl();
-                SecurityIdentifier everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
-                fileSecurity.AddAccessRule(new FileSystemAccessRule(everyone, FileSystemRights.FullControl, InheritanceFlags.None, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
+                SecurityIdentifier user = WindowsIdentity.GetCurrent().User;
+                fileSecurity.AddAccessRule(new FileSystemAccessRule(user, FileSystemRights.FullControl, InheritanceFlags.None, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
                 MyFile.SetAccessControl(fileSecurity);
 
                 string ss = ShortFileName(Path.GetDirectoryName(icad)) + @"\" + Path.GetFileName(icad);

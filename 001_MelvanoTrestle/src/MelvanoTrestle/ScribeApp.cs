@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Text;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace MelvanoTrestle
@@ -22,7 +23,7 @@ namespace MelvanoTrestle
                 // Configure the process using the StartInfo properties.
                 process.StartInfo.WorkingDirectory = @"C:\Program Files (x86)\Scribe Sketch";
                 process.StartInfo.FileName = "Scribe.exe";
-                process.StartInfo.Arguments = " -output=" + output + " -userID=" + userID + " -username=" + username + " -password=" + password + " -accessToken=" + accessToken + " -action=" + action + " -sketchName=" + sketchName + " -profileID=" + profileID + " -sketchMeta=" + sketchMeta;
+                process.StartInfo.Arguments = " -output=" + Quote(output) + " -userID=" + Quote(userID) + " -username=" + Quote(username) + " -password=" + Quote(password) + " -accessToken=" + Quote(accessToken) + " -action=" + Quote(action) + " -sketchName=" + Quote(sketchName) + " -profileID=" + Quote(profileID) + " -sketchMeta=" + Quote(sketchMeta);
                 process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 process.StartInfo.CreateNoWindow = true;
 
@@ -53,7 +54,7 @@ namespace MelvanoTrestle
                 // Configure the process using the StartInfo properties.
                 process.StartInfo.WorkingDirectory = @"C:\Program Files (x86)\Scribe Sketch";
                 process.StartInfo.FileName = "Scribe.exe";
-                process.StartInfo.Arguments = " -output=" + output  + " -action=" + action + " -sketchName=" + sketchName + " -sketchMeta=true -areaCalcJPG=false -areaCalcJSON=false -previewJPG=true";
+                process.StartInfo.Arguments = " -output=" + Quote(output)  + " -action=" + Quote(action) + " -sketchName=" + Quote(sketchName) + " -sketchMeta=true -areaCalcJPG=false -areaCalcJSON=false -previewJPG=true";
                 process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 process.StartInfo.CreateNoWindow = true;
 
@@ -87,7 +88,7 @@ namespace MelvanoTrestle
                 // Configure the process using the StartInfo properties.
                 process.StartInfo.WorkingDirectory = @"C:\Program Files (x86)\Scribe Sketch";
                 process.StartInfo.FileName = "Scribe.exe";
-                process.StartInfo.Arguments = " -output=" + output  + " -action=" + action;
+                process.StartInfo.Arguments = " -output=" + Quote(output)  + " -action=" + Quote(action);
                 process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 process.StartInfo.CreateNoWindow = true;
 
@@ -102,6 +103,14 @@ namespace MelvanoTrestle
                 LoadProgress.Current.LogMessage(ex.Message + "\n" + ex.StackTrace);
                 WriteLog(ex.Message + Environment.NewLine + ex.StackTrace);
             }
+        }
+
+        // One value as one argument of the command line: in double quotes, with quotes and the
+        // backslashes before them escaped
+        private static string Quote(string value)
+        {
+            value = Regex.Replace(value ?? "", @"(\\*)""", @"$1$1\""");
+            return "\"" + Regex.Replace(value, @"(\\+)$", "$1$1") + "\"";
         }
 
         private void WriteLog(string Message)
@@ -133,7 +142,7 @@ namespace MelvanoTrestle
                 // Configure the process using the StartInfo properties.
                 process.StartInfo.WorkingDirectory = @"C:\Program Files (x86)\Scribe Sketch";
                 process.StartInfo.FileName = "Scribe.exe";
-                process.StartInfo.Arguments = " -output=" + output + " -userID=" + userID + " -username=" + username + " -password=" + password + " -accessToken=" + accessToken + " -action=" + action + " -sketchName=" + sketchName + " -profileID=" + profileID + " -sketchMeta=" + sketchMeta;
+                process.StartInfo.Arguments = " -output=" + Quote(output) + " -userID=" + Quote(userID) + " -username=" + Quote(username) + " -password=" + Quote(password) + " -accessToken=" + Quote(accessToken) + " -action=" + Quote(action) + " -sketchName=" + Quote(sketchName) + " -profileID=" + Quote(profileID) + " -sketchMeta=" + Quote(sketchMeta);
                 process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 process.StartInfo.CreateNoWindow = true;
 
