@@ -38,11 +38,10 @@ namespace Melvano.XamarinTablet.UWP
         public async Task<bool> OpenPDF()
         {
             bool status = true;
-            String path = "C:/Users/devuser/AppData/Local/Packages/ExampleVendor.TabletApp_0a1b2c3d4e5f6/LocalState/Profiles/PPRO_9/Attachments/PropertyJob/67/251.pdf";
+            String path = ApplicationData.Current.LocalFolder.Path + "/Profiles/PPRO_9/Attachments/PropertyJob/67/251.pdf";
             StorageFile localStorageFile = await Windows.Storage.StorageFile.GetFileFromPathAsync(path.Replace("/", @"\"));
 
-            await Windows.System.Launcher.LaunchFileAsync(localStorageFile);
-            status = true;
+            status = await Windows.System.Launcher.LaunchFileAsync(localStorageFile);
 
             return status;
         }

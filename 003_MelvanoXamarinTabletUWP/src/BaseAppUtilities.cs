@@ -26,7 +26,7 @@ namespace Melvano.XamarinTablet.UWP
             {
                 var bitmapDecoder = await BitmapDecoder.CreateAsync(streamWithContent);
 
-                var ms = new InMemoryRandomAccessStream();
+                using var ms = new InMemoryRandomAccessStream();
                 BitmapEncoder encoder = await BitmapEncoder.CreateForTranscodingAsync(ms, bitmapDecoder);
 
                 encoder.BitmapTransform.InterpolationMode = BitmapInterpolationMode.NearestNeighbor;
@@ -37,18 +37,18 @@ namespace Melvano.XamarinTablet.UWP
 
                 float aspect = (float)longSide / shortSide;
 
-                double width = maxWidth;
-                double height = (maxWidth / aspect);
+                double width = Math.Min(maxWidth, maxHeight * aspect);
+                double height = ((float)width / aspect);
 
                 if (originalWidth < originalHeight)
                 {
-                    width = (maxHeight / aspect);
-                    height = maxHeight;
+                    height = Math.Min(maxHeight, maxWidth * aspect);
+                    width = ((float)height / aspect);
                 }
                 else if (originalWidth == originalHeight)
                 {
-                    width = maxWidth;
-                    height = maxHeight;
+                    width = Math.Min(maxWidth, maxHeight);
+                    height = width;
                 }
 
                 if (bitmapDecoder.PixelHeight > maxHeight || bitmapDecoder.PixelWidth > maxWidth)
