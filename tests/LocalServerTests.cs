@@ -108,6 +108,7 @@ namespace Melvano.Tests
             File.WriteAllText(d + "/y.txt", "y");
 
             Assert.Equal(new[] { "x.txt", "y.txt" }, Call("FileSystem/GetFolderFiles", new { FullFoldername = d }).ToObject<string[]>().OrderBy(n => n));
+            Assert.Equal(new[] { d + "/x.txt", d + "/y.txt" }, Call("FileSystem/GetFolderFilesFull", new { FullFoldername = d }).ToObject<string[]>().OrderBy(n => n));
             Assert.Contains("UUID.txt", Get("FileSystem/GetRootFolderFiles").ToObject<string[]>());
             Assert.True((bool)Call("FileSystem/CheckPathExist", new { FileOrFolderPath = d + "/sub" }));
             Assert.False((bool)Call("FileSystem/CheckPathExist", new { FileOrFolderPath = d + "/none" }));
@@ -145,7 +146,7 @@ namespace Melvano.Tests
         public void LogMessageWritesInstanceLog()
         {
             Assert.Equal("SUCCESS", Call("FileSystem/LogMessage", new { Instance = "Page23", Message = "page says hi" }));
-            var log = Directory.GetFiles(ls, "*", SearchOption.AllDirectories).Single(f => f.Contains("Page23_"));
+            var log = Directory.GetFiles(ls + "/Logs", "Page23_*.log").Single();
             Assert.Contains("page says hi", File.ReadAllText(log));
         }
 
@@ -273,7 +274,7 @@ namespace Melvano.Tests
                 var response = TabletHost.Http.GetAsync(url).Result;
                 Assert.Equal((url, type, file), (url, response.Content.Headers.ContentType?.MediaType, response.Content.ReadAsStringAsync().Result));
             }
-            Assert.Equal(p + "Alert/none.txt NOT FOUND", Get(sp + "Alert/none.txt"));
+            Assert.Equal(HttpStatusCode.NotFound, TabletHost.Http.GetAsync(sp + "Alert/none.txt").Result.StatusCode);
             Assert.Equal(HttpStatusCode.NotFound, TabletHost.Http.GetAsync(sp + "Attachments/Property/12/none.jpg").Result.StatusCode);
         }
 
@@ -287,13 +288,13 @@ namespace Melvano.Tests
             File.WriteAllText(ls + "/inside.txt", "inside");
 
             Assert.Equal("inside", TabletHost.Get("Storage/Profiles/C_2/Alert/..%2F..%2F..%2Finside.txt"));
-            Assert.EndsWith("outside.txt NOT FOUND", (string)Get("Storage/Profiles/C_2/Alert/..%2F..%2F..%2F..%2Foutside.txt"));
-            Assert.EndsWith("/Profiles/../../JSON_SOURCE.json NOT FOUND", (string)Get("Storage/ReportAssets/..%2F../JSON_SOURCE.json"));
-            var response = TabletHost.Http.GetAsync("Storage/Profiles/C_2/Attachments/T/1/..%2F..%2F..%2F..%2F..%2F..%2Foutside.txt").Result;
-            Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);
+            foreach (string path in new[] { "Profiles/C_2/Alert/..%2F..%2F..%2F..%2Foutside.txt", "ReportAssets/..%2F../JSON_SOURCE.json", "Profiles/C_2/Attachments/T/1/..%2F..%2F..%2F..%2F..%2F..%2Foutside.txt" })
+            {
+                Assert.Equal(HttpStatusCode.NotFound, TabletHost.Http.GetAsync("Storage/" + path).Result.StatusCode);
+            }
 
             var reply = SaveAttachment("UserFolder=C_2&SourceTable=..%2F..%2F..%2F..&SourceTableID=x&AttachmentFile=evil.txt", "evil.txt", new byte[1]);
-            Assert.StartsWith("Invalid attachment path.", (string)JToken.Parse(reply));
+            Assert.Equal((HttpStatusCode.BadRequest, "Invalid attachment path."), reply);
             Assert.False(Directory.Exists(parent + "/x"));
         }
 
@@ -308,24 +309,25 @@ namespace Melvano.Tests
             }
             string folder = ls + "/Profiles/C_3/Attachments/Property/20/", query = "UserFolder=C_3&SourceTable=Property&SourceTableID=20&AttachmentFile=";
 
-            Assert.Equal(folder + "p.jpg", JToken.Parse(SaveAttachment(query + "p.jpg", "photo.jpg", jpeg)));
+            Assert.Equal(folder + "p.jpg", JToken.Parse(SaveAttachment(query + "p.jpg", "photo.jpg", jpeg).Body));
             using (var codec = SKCodec.Create(folder + "p.jpg"))
             {
                 Assert.Equal((1000, 750, SKEncodedImageFormat.Jpeg), (codec.Info.Width, codec.Info.Height, codec.EncodedFormat));
             }
-            Assert.Equal(folder + "fp.jpg", JToken.Parse(SaveAttachment(query + "fp.jpg&IsFloorPlan=true", "plan.jpg", jpeg)));
+            Assert.Equal(folder + "fp.jpg", JToken.Parse(SaveAttachment(query + "fp.jpg&IsFloorPlan=true", "plan.jpg", jpeg).Body));
             Assert.Equal(jpeg, File.ReadAllBytes(folder + "fp.jpg"));
-            Assert.StartsWith("You need to post at least one file.", (string)JToken.Parse(SaveAttachment(query + "n.jpg", null, null)));
+            Assert.Equal((HttpStatusCode.BadRequest, "You need to post at least one file."), SaveAttachment(query + "n.jpg", null, null));
         }
 
-        private static string SaveAttachment(string query, string fileName, byte[] data)
+        private static (HttpStatusCode Status, string Body) SaveAttachment(string query, string fileName, byte[] data)
         {
             var content = new MultipartFormDataContent { { new StringContent("1"), "field" } };
             if (fileName != null)
             {
                 content.Add(new ByteArrayContent(data), "file", fileName);
             }
-            return TabletHost.Http.PostAsync("Storage/SaveAttachment?" + query, content).Result.Content.ReadAsStringAsync().Result;
+            var response = TabletHost.Http.PostAsync("Storage/SaveAttachment?" + query, content).Result;
+            return (response.StatusCode, response.Content.ReadAsStringAsync().Result);
         }
 
         [Fact]

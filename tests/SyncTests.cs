@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using Melvano.TabletV3.Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -67,6 +70,41 @@ namespace Melvano.Tests
             {
                 server.Kill();
             }
+        }
+
+        [Fact]
+        public void AFailedUploadIsShownToThePageAndTheHostGoesOn()
+        {
+            // A sync API that answers its time but closes the connection of each upload unanswered
+            using var api = new TcpListener(IPAddress.Loopback, 0);
+            api.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)api.LocalEndpoint).Port + "/";
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (true)
+                {
+                    using var client = api.AcceptTcpClient();
+                    var reader = new StreamReader(client.GetStream());
+                    if (reader.ReadLine().StartsWith("GET"))
+                    {
+                        while (reader.ReadLine() != "")
+                        {
+                        }
+                        client.GetStream().Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + New.Length + "\r\nConnection: close\r\n\r\n" + New));
+                    }
+                }
+            });
+            using var host = new TabletHost(new Dictionary<string, string> { { "MELVANO_SYNC_API", url } });
+            host.StartUp();
+            var db = new { DatabaseName = "Melvano_User_C1_7.db", DatabasePath = host.LocalState };
+            TabletHost.Post("SQL/SelectDatabase", JsonConvert.SerializeObject(db));
+            TabletHost.Get("SystemUser/GetUsers");
+            Insert(db, "Property", new Property { ID = -1, Modified = New, LastSyncDate = Old });
+            Insert(db, "PropertyJob", new PropertyJob { ID = -1, PropertyID = -1, LocalJob = true, Modified = New, LastSyncDate = Old });
+
+            host.Send("{\"Method\":\"Synchronize\",\"Parameter\":{\"UserID\":7,\"CompanyCode\":\"C1\"}}");
+            Assert.Contains("AppHelper.DisplayProgress(", host.WaitFor("\"FailureReason\":\""));
+            host.StartUp();
         }
 
         /// <summary>

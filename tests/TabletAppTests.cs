@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Melvano.Tests
@@ -32,6 +34,36 @@ namespace Melvano.Tests
             Assert.Contains("\"StoragePath\":\"" + host.LocalState + "\"", reply);
             Assert.Contains("\"URLPath\":\"http://127.0.0.1:9696/api/Storage/\"", reply);
             Assert.Contains(Directory.GetFiles(host.LocalState, "*", SearchOption.AllDirectories), f => f.Contains("Device_"));
+        }
+
+        [Fact]
+        public void RepliesReachThePageWholeWhenPathsHoldAnApostrophe()
+        {
+            using var host = new TabletHost(folder: "O'Brien's LocalState");
+            var reply = JObject.Parse(ScriptArgument(host.StartUp(), "ReceivedNativeData"));
+            Assert.Equal(host.LocalState, (string)reply["Body"]["StoragePath"]);
+            host.Send("{\"Method\":\"OpenCamera\"}");
+            var photo = ScriptArgument(host.WaitFor("_prm_Camera_Resolve("), "_prm_Camera_Resolve");
+            Assert.StartsWith(host.LocalState, photo);
+            Assert.True(File.Exists(photo));
+        }
+
+        /// <summary>
+        /// The single-quoted string that the printed script passes to the page's function, as the page
+        /// reads it; a script whose result is awaited is printed inside the web view's eval wrapper
+        /// </summary>
+        private static string ScriptArgument(string line, string function)
+        {
+            const string quoted = @"'((?:[^'\\]|\\.)*)'";
+            string script = line.Substring("script: ".Length);
+            var eval = Regex.Match(script, @"^try\{JSON\.stringify\(eval\(" + quoted + @"\)\)\}catch\(e\)\{'null'\};$");
+            if (eval.Success)
+            {
+                script = Regex.Unescape(eval.Groups[1].Value);
+            }
+            var match = Regex.Match(script, "^" + function + @"\(" + quoted + @"\);?$");
+            Assert.True(match.Success, script);
+            return Regex.Unescape(match.Groups[1].Value);
         }
 
         [Fact]

@@ -21,14 +21,16 @@ namespace Melvano.Tests
         public static readonly string Root = FindRoot();
         public static readonly HttpClient Http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:9696/api/") };
 
-        public readonly string LocalState = Directory.CreateTempSubdirectory("melvano-").FullName + "/LocalState";
+        public readonly string LocalState;
         public readonly List<string> Lines = new List<string>();
         private readonly BlockingCollection<string> incoming = new BlockingCollection<string>();
         private readonly Process process;
 
         /// <param name="xvfb">started under `xvfb-run -a`, for the desktop process's window</param>
-        public TabletHost(Dictionary<string, string> environment = null, bool xvfb = false)
+        /// <param name="folder">the name of the LocalState folder</param>
+        public TabletHost(Dictionary<string, string> environment = null, bool xvfb = false, string folder = "LocalState")
         {
+            LocalState = Directory.CreateTempSubdirectory("melvano-").FullName + "/" + folder;
             Directory.CreateDirectory(LocalState);
             string dll = Root + "/stubs/UwpHost/bin/" + Configuration + "/net10.0/UwpHost.dll";
             var start = new ProcessStartInfo(xvfb ? "xvfb-run" : "dotnet", xvfb ? "-a dotnet \"" + dll + "\"" : dll)

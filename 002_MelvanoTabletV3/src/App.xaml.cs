@@ -100,8 +100,8 @@ namespace Melvano.TabletV3
 
                     string mrsCode = "";
                     string targetPath = FileSystem.AppDataDirectory + "/deeplink.txt";
-                    // Without this file the code stays empty, nothing is saved, and success is
-                    // still reported below.
+                    // Without this file the code stays empty, nothing is saved, and the message
+                    // below says so.
                     if (File.Exists(targetPath))
                     {
                         mrsCode = File.ReadAllText(targetPath);
@@ -126,9 +126,8 @@ namespace Melvano.TabletV3
                         isWritten = File.Exists(sketchPath + $"/" + mrsCode + "2D.jpg");
                     }
 
-                    // The message shows only whether the preview key existed, not whether files
-                    // were written.
-                    HybridApp.Instance.UISuccessNotify("Base64 Data Received! <br>Sketch: " + sketchData.ContainsKey("Preview Images").ToString());
+                    // The message shows whether the sketch files were written.
+                    HybridApp.Instance.UISuccessNotify("Base64 Data Received! <br>Sketch: " + isWritten.ToString());
                 }
                 catch (Exception ex)
                 {

@@ -204,7 +204,7 @@ namespace Melvano.TabletV3
             {
                 var strData = ObjectMapper.ObjectToJson<NativeResponse>(response);
                 // Make the native call
-                string jsonData = "ReceivedNativeData('" + strData + "');";
+                string jsonData = "ReceivedNativeData('" + EscapeScriptString(strData) + "');";
                 var result = await mainWebView.EvaluateJavaScriptAsync(jsonData);
             }
         }
@@ -393,7 +393,7 @@ namespace Melvano.TabletV3
             // Make the native call
             if (photoPath != null)
             {
-                ExecuteScript($@"_prm_Camera_Resolve('{photoPath}')");
+                ExecuteScript($@"_prm_Camera_Resolve('{EscapeScriptString(photoPath)}')");
             }
             else
             {

@@ -445,11 +445,11 @@ namespace Melvano.TabletV3.Shared
                 //IF Paarameters contains a parameter that already exists in ParamList:
                 foreach(KeyValuePair<string, Object> entry in Parameters)
                 {
-                    if(ParamList.ContainsKey(entry.Key))
+                    if(ParamList.ContainsKey("@" + entry.Key))
                     {
-                        ParamList[entry.Key] = entry.Value;
+                        ParamList["@" + entry.Key] = entry.Value;
                     } else {
-                        ParamList.Add(entry.Key, entry.Value);
+                        ParamList.Add("@" + entry.Key, entry.Value);
                     }
                 }
 

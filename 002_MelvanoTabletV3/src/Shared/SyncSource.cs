@@ -125,7 +125,21 @@ namespace Melvano.TabletV3.Shared
             reqObject.Appointments = GetResults<Appointment>(" WHERE Modified > LastSyncDate AND PropertyJobID = :ID OR (ID < 0 AND PropertyJobID = :ID) ", Params);
             reqObject.PropertyJobNote = GetResults<PropertyJobNote>(" WHERE Modified > LastSyncDate AND PropertyJobID = :ID OR (ID < 0 AND PropertyJobID = :ID) ", Params);
 
-            String ResponseString = WebAPIManager.Request(MelvanoAPI + "/Sync/UploadPropertyJob", reqObject.ToJSON(), "POST", "application/json");
+            String ResponseString;
+            try
+            {
+                ResponseString = WebAPIManager.Request(MelvanoAPI + "/Sync/UploadPropertyJob", reqObject.ToJSON(), "POST", "application/json");
+            }
+            catch (Exception ex)
+            {
+                /* The upload failed: the sync stops here and the page is told why */
+                SyncStatus.FailureReason = ex.Message;
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    HybridApp.Instance.UISyncProgress(SyncStatus);
+                });
+                return;
+            }
 
             SyncStatus.ProgressCurrent = SyncStatus.ProgressCurrent + 1;
 

@@ -35,7 +35,7 @@ namespace Melvano.TabletV3.Utilities
             {
                 Directory.CreateDirectory(_filePath);
             }
-            _filePath = DefaultPath + @"/" + TreePath;
+            _filePath = _filePath + @"/" + TreePath;
             if (!Directory.Exists(_filePath))
             {
                 Directory.CreateDirectory(_filePath);
@@ -62,7 +62,7 @@ namespace Melvano.TabletV3.Utilities
             try
             {
                 InitPath();
-                using (var fs = new StreamWriter(_filePath + "\\" + _instanceName + "_" + DateTime.Today.ToString("MMddyyyy") + ".log", true, Encoding.UTF8))
+                using (var fs = new StreamWriter(_filePath + "/" + _instanceName + "_" + DateTime.Today.ToString("MMddyyyy") + ".log", true, Encoding.UTF8))
                 {
                     fs.WriteLine("\n---------------------------------\n");
                     fs.Write(msg);
@@ -82,7 +82,7 @@ namespace Melvano.TabletV3.Utilities
             try
             {
                 InitPath();
-                using (var fs = new StreamWriter(_filePath + "\\" + _instanceName + "_" + DateTime.Today.ToString("MMddyyyy") + ".log", true, Encoding.UTF8))
+                using (var fs = new StreamWriter(_filePath + "/" + _instanceName + "_" + DateTime.Today.ToString("MMddyyyy") + ".log", true, Encoding.UTF8))
                 {
                     fs.WriteLine(DateTime.Now.ToString("MM/dd/yyyy hh:mm:ss:fff tt") + " - " + msg);
                 }
@@ -99,7 +99,7 @@ namespace Melvano.TabletV3.Utilities
         /// </summary>
         private void CleanupLogs()
         {
-            string[] files = Directory.GetFiles(_filePath, _instanceName + "*.txt");
+            string[] files = Directory.GetFiles(_filePath, _instanceName + "*.log");
             string tmp = "";
             DateTime creation = new DateTime();
             foreach (string file in files)

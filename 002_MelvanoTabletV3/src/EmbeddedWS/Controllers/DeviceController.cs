@@ -37,7 +37,7 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
                 }
                 if (Device.RuntimePlatform == Device.iOS)
                 {
-                     resp = await integration.CallScribe(scribeParams);
+                     resp = await integration.CallScribe(data);
                     HybridApp.Instance.UIProgressNotify(resp);
                 }
             }

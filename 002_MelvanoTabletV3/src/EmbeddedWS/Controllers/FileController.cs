@@ -210,7 +210,7 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
 
             return resp;
         }
-        [Route(EmbedIO.HttpVerbs.Post, "/FileSystem/GetFolderFiles")]
+        [Route(EmbedIO.HttpVerbs.Post, "/FileSystem/GetFolderFilesFull")]
         public async Task<object> GetFolderFilesFull()
         {
             Object resp = "";
@@ -498,7 +498,7 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
                 var data = await HttpContext.GetRequestDataAsync<Dictionary<string, Object>>();
                 String UploadURL = (String)data["UploadURL"];
                 String FullFilename = (String)data["FullFilename"];
-                Dictionary<string, Object> Body = (Dictionary<string,Object>)data["Body"] ?? new Dictionary<string, Object>();
+                Dictionary<string, Object> Body = (Dictionary<string,Object>)data.GetValueOrDefault("Body") ?? new Dictionary<string, Object>();
                 WebRequest.DefaultWebProxy = null;
 				WebClient client = new WebClient();
 

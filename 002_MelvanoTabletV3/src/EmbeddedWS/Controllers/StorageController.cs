@@ -48,7 +48,7 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
                 using (var stream = HttpContext.OpenResponseStream())
                 {
                     long _Length;
-                    using (FileStream fs = new FileStream(expectedfilepath, FileMode.Open))
+                    using (FileStream fs = new FileStream(expectedfilepath, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
                         _Length = fs.Length;
                         byte[] bufBuild = new byte[(int)_Length];
@@ -82,7 +82,7 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
                 using (var stream = HttpContext.OpenResponseStream())
                 {
                     long _Length;
-                    using (FileStream fs = new FileStream(expectedfilepath, FileMode.Open))
+                    using (FileStream fs = new FileStream(expectedfilepath, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
                         _Length = fs.Length;
                         byte[] bufBuild = new byte[(int)_Length];
@@ -115,7 +115,7 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
                 using (var stream = HttpContext.OpenResponseStream())
                 {
                     long _Length;
-                    using (FileStream fs = new FileStream(expectedfilepath, FileMode.Open))
+                    using (FileStream fs = new FileStream(expectedfilepath, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
                         _Length = fs.Length;
                         byte[] bufBuild = new byte[(int)_Length];
@@ -134,7 +134,7 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
         }
 
         [Route(HttpVerbs.Get, @"/Storage/Profiles/{UserFolder}/Reports/{Filename}")]
-        public String LoadReport(string UserFolder, string Filename)
+        public void LoadReport(string UserFolder, string Filename)
         {
             String BaseFilepath = AppLocalServer.BoundFilePath;
             String basepath = "";
@@ -149,7 +149,7 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
                 using (var stream = HttpContext.OpenResponseStream())
                 {
                     long _Length;
-                    using (FileStream fs = new FileStream(expectedfilepath, FileMode.Open))
+                    using (FileStream fs = new FileStream(expectedfilepath, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
                         _Length = fs.Length;
                         byte[] bufBuild = new byte[(int)_Length];
@@ -163,14 +163,12 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
             }
             else
             {
-                basepath = expectedfilepath + " NOT FOUND";
+                throw HttpException.NotFound("File not Found!!");
             }
-
-            return basepath;
         }
 
         [Route(HttpVerbs.Get, @"/Storage/Profiles/{UserFolder}/Alert/{Filename}")]
-        public String LoadAlertFile(string UserFolder, string Filename)
+        public void LoadAlertFile(string UserFolder, string Filename)
         {
             String BaseFilepath = AppLocalServer.BoundFilePath;
             String basepath = "";
@@ -185,7 +183,7 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
                 using (var stream = HttpContext.OpenResponseStream())
                 {
                     long _Length;
-                    using (FileStream fs = new FileStream(expectedfilepath, FileMode.Open))
+                    using (FileStream fs = new FileStream(expectedfilepath, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
                         _Length = fs.Length;
                         byte[] bufBuild = new byte[(int)_Length];
@@ -199,14 +197,12 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
             }
             else
             {
-                basepath = expectedfilepath + " NOT FOUND";
+                throw HttpException.NotFound("File not Found!!");
             }
-
-            return basepath;
         }
 
         [Route(HttpVerbs.Get, @"/Storage/Profiles/{UserFolder}/ThirdPartyFiles/{Filename}")]
-        public String LoadThirdPartyFiles(string UserFolder, string Filename)
+        public void LoadThirdPartyFiles(string UserFolder, string Filename)
         {
             String BaseFilepath = AppLocalServer.BoundFilePath;
             String basepath = "";
@@ -221,7 +217,7 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
                 using (var stream = HttpContext.OpenResponseStream())
                 {
                     long _Length;
-                    using (FileStream fs = new FileStream(expectedfilepath, FileMode.Open))
+                    using (FileStream fs = new FileStream(expectedfilepath, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
                         _Length = fs.Length;
                         byte[] bufBuild = new byte[(int)_Length];
@@ -235,10 +231,8 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
             }
             else
             {
-                basepath = expectedfilepath + " NOT FOUND";
+                throw HttpException.NotFound("File not Found!!");
             }
-
-            return basepath;
         }
 
         [Route(HttpVerbs.Post, "/Storage/SaveAttachment")]
@@ -304,7 +298,8 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
             }
             catch (Exception ex)
             {
-                expectedfilepath = ex.Message + " " + ex.StackTrace;
+                Debug.WriteLine(ex.Message + " " + ex.StackTrace);
+                throw;
             }
 
             return expectedfilepath;
@@ -313,7 +308,7 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
 
 
         [Route(HttpVerbs.Get, @"/Storage/ReportAssets/{UserFolder}/{Filename}")]
-        public String LoadReportAsset(string UserFolder, string Filename)
+        public void LoadReportAsset(string UserFolder, string Filename)
         {
             String BaseFilepath = AppLocalServer.BoundAppPath;
 
@@ -341,7 +336,6 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
 
             if (IsInsideFolder(BaseFilepath, expectedfilepath) && File.Exists(expectedfilepath))
             {
-                basepath = expectedfilepath + " FOUND";
                 Response.ContentType = TranslateWebContentType(Filename);
 
                 using (var stream = HttpContext.OpenResponseStream())
@@ -361,13 +355,12 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
             }
             else
             {
-                basepath = expectedfilepath + " NOT FOUND";
+                throw HttpException.NotFound("File not Found!!");
             }
-            return basepath;
         }
 
         [Route(HttpVerbs.Get, @"/Storage/ReportAssets/{UserFolder}/{PJId}/{TempId}/{Filename}")]
-        public String LoadReportAsset(string UserFolder, string Filename, int? PJId, int? TempId)
+        public void LoadReportAsset(string UserFolder, string Filename, int? PJId, int? TempId)
         {
             String BaseFilepath = AppLocalServer.BoundAppPath;
 
@@ -406,7 +399,6 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
 
             if (IsInsideFolder(BaseFilepath, expectedfilepath) && File.Exists(expectedfilepath))
             {
-                basepath = expectedfilepath + " FOUND";
                 Response.ContentType = TranslateWebContentType(Filename);
 
                 using (var stream = HttpContext.OpenResponseStream())
@@ -426,9 +418,8 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
             }
             else
             {
-                basepath = expectedfilepath + " NOT FOUND";
+                throw HttpException.NotFound("File not Found!!");
             }
-            return basepath;
         }
 
         [Route(HttpVerbs.Get, @"/Storage/ReportAssets/{UserFolder}/Attachments/{SourceTable}/{SourceTableID}/{AttachmentFile}")]
