@@ -60,9 +60,23 @@ namespace EmbedIO
         {
             if (_disposed) throw new ObjectDisposedException(nameof(WebServer));
             SetState(WebServerState.Loading);
-            _listener = new HttpListener();
-            _listener.Prefixes.Add(_options.UrlPrefix);
-            _listener.Start();
+            for (var attempt = 1; ; attempt++)
+            {
+                _listener = new HttpListener();
+                _listener.Prefixes.Add(_options.UrlPrefix);
+                try
+                {
+                    _listener.Start();
+                    break;
+                }
+                catch (ArgumentNullException) when (attempt < 10)
+                {
+                    // .NET's managed HttpListener throws this when a client is already waiting as it
+                    // starts, and leaves its socket bound until it is finalized: collect it, then retry.
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
+                }
+            }
             SetState(WebServerState.Listening);
             using var registration = cancellationToken.Register(Dispose);
             try
