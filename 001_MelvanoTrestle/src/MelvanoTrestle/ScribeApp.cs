@@ -107,7 +107,7 @@ namespace MelvanoTrestle
 
         // One value as one argument of the command line: in double quotes, with quotes and the
         // backslashes before them escaped
-        private static string Quote(string value)
+        internal static string Quote(string value)
         {
             value = Regex.Replace(value ?? "", @"(\\*)""", @"$1$1\""");
             return "\"" + Regex.Replace(value, @"(\\+)$", "$1$1") + "\"";

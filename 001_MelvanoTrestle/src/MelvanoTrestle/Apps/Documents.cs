@@ -11,7 +11,7 @@ namespace MelvanoTrestle.Apps
             Process process = new Process();
             process.StartInfo.WorkingDirectory = Path.GetDirectoryName(exePath);
             process.StartInfo.FileName = exePath;
-            process.StartInfo.Arguments = "\"" + outputPath + "\" \"" + layoutPath + "\" \"" + dataPath + "\"";
+            process.StartInfo.Arguments = ScribeApp.Quote(outputPath) + " " + ScribeApp.Quote(layoutPath) + " " + ScribeApp.Quote(dataPath);
             process.Start();
             process.WaitForExit();
             process.Dispose();
