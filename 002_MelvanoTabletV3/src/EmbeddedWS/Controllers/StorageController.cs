@@ -137,7 +137,6 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
         public void LoadReport(string UserFolder, string Filename)
         {
             String BaseFilepath = AppLocalServer.BoundFilePath;
-            String basepath = "";
 
             String path = @"Profiles/" + UserFolder + "/Reports/" + Filename;
             String expectedfilepath = BaseFilepath + "/" + path;
@@ -171,7 +170,6 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
         public void LoadAlertFile(string UserFolder, string Filename)
         {
             String BaseFilepath = AppLocalServer.BoundFilePath;
-            String basepath = "";
 
             String path = @"Profiles/" + UserFolder + "/Alert/" + Filename;
             String expectedfilepath = BaseFilepath + "/" + path;
@@ -205,7 +203,6 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
         public void LoadThirdPartyFiles(string UserFolder, string Filename)
         {
             String BaseFilepath = AppLocalServer.BoundFilePath;
-            String basepath = "";
 
             String path = @"Profiles/" + UserFolder + "/ThirdPartyFiles/" + Filename;
             String expectedfilepath = BaseFilepath + "/" + path;
@@ -323,8 +320,6 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
             {
             }
 
-            String basepath = "";
-
             String path = @"assets/Reports/" + Filename;
             String expectedfilepath = BaseFilepath + "/" + path;
             
@@ -374,8 +369,6 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
             catch (Exception)
             {
             }
-
-            String basepath = "";
 
             String path = @"assets/Reports/" + Filename;
             String expectedfilepath = BaseFilepath + "/" + path;
