@@ -19,6 +19,7 @@ namespace Melvano.Tests
     public class SyncTests
     {
         const string Old = "2026-12-01T00:00:00", New = "2026-12-10T00:00:00";
+        const string Sync = "{\"Method\":\"Synchronize\",\"Parameter\":{\"UserID\":7,\"CompanyCode\":\"C1\"}}";
 
         [Fact]
         public void SynchronizeUploadsChangedPropertyJobsWithTheirRows()
@@ -26,10 +27,7 @@ namespace Melvano.Tests
             int port = TabletHost.FreePort();
             using var host = new TabletHost(new Dictionary<string, string> { { "MELVANO_SYNC_API", "http://127.0.0.1:" + port + "/" } });
             var uploads = Directory.CreateDirectory(host.LocalState + "/../uploads").FullName;
-            host.StartUp();
-            var db = new { DatabaseName = "Melvano_User_C1_7.db", DatabasePath = host.LocalState };
-            TabletHost.Post("SQL/SelectDatabase", JsonConvert.SerializeObject(db));
-            TabletHost.Get("SystemUser/GetUsers");
+            var db = StartWithUserDatabase(host);
             // A new local job, a changed job, and an unchanged one; the first two with an appointment and a note.
             foreach (var (job, property, local, modified) in new[] { (-1, -1, true, New), (101, 201, false, New), (102, 202, false, Old) })
             {
@@ -41,10 +39,9 @@ namespace Melvano.Tests
                     Insert(db, "PropertyJobNote", new PropertyJobNote { ID = job * 10, PropertyJobID = job, Modified = New, LastSyncDate = Old, Note = "note " + job });
                 }
             }
-            const string sync = "{\"Method\":\"Synchronize\",\"Parameter\":{\"UserID\":7,\"CompanyCode\":\"C1\"}}";
 
             // The sync API down: nothing is uploaded and the host goes on answering the page.
-            host.Send(sync);
+            host.Send(Sync);
             host.StartUp();
             Assert.DoesNotContain(host.Lines, line => line.Contains("DisplayProgress"));
 
@@ -55,9 +52,9 @@ namespace Melvano.Tests
                 System.Threading.Tasks.Task.Run(() => server.StandardOutput.ReadToEnd());
 
                 // No LastSyncTable row: an empty LastSyncDate; then with one: its date.
-                Assert.All(Synchronize(host, sync, uploads, 2), upload => Assert.Equal(JTokenType.Null, upload["LastSyncDate"].Type));
+                Assert.All(Synchronize(host, uploads, 2), upload => Assert.Equal(JTokenType.Null, upload["LastSyncDate"].Type));
                 Insert(db, "LastSyncTable", new LastSyncTable { ID = 1, TableName = "PropertyJob", LastSyncDate = "2026-12-05T00:00:00" });
-                var sent = Synchronize(host, sync, uploads, 4).Skip(2).ToList();
+                var sent = Synchronize(host, uploads, 4).Skip(2).ToList();
 
                 Assert.Equal(new[] { -1, 101 }, sent.Select(upload => (int)upload["PropertyJob"]["ID"]));
                 Assert.Equal(new[] { -1, 201 }, sent.Select(upload => (int)upload["Property"]["ID"]));
@@ -95,14 +92,11 @@ namespace Melvano.Tests
                 }
             });
             using var host = new TabletHost(new Dictionary<string, string> { { "MELVANO_SYNC_API", url } });
-            host.StartUp();
-            var db = new { DatabaseName = "Melvano_User_C1_7.db", DatabasePath = host.LocalState };
-            TabletHost.Post("SQL/SelectDatabase", JsonConvert.SerializeObject(db));
-            TabletHost.Get("SystemUser/GetUsers");
+            var db = StartWithUserDatabase(host);
             Insert(db, "Property", new Property { ID = -1, Modified = New, LastSyncDate = Old });
             Insert(db, "PropertyJob", new PropertyJob { ID = -1, PropertyID = -1, LocalJob = true, Modified = New, LastSyncDate = Old });
 
-            host.Send("{\"Method\":\"Synchronize\",\"Parameter\":{\"UserID\":7,\"CompanyCode\":\"C1\"}}");
+            host.Send(Sync);
             Assert.Contains("AppHelper.DisplayProgress(", host.WaitFor("\"FailureReason\":\""));
             host.StartUp();
         }
@@ -110,15 +104,27 @@ namespace Melvano.Tests
         /// <summary>
         /// Runs a sync to its end; every upload the server holds by then, oldest first
         /// </summary>
-        static List<JObject> Synchronize(TabletHost host, string sync, string uploads, int count)
+        static List<JObject> Synchronize(TabletHost host, string uploads, int count)
         {
-            host.Send(sync);
+            host.Send(Sync);
             host.WaitFor("\"CurrentStatus\":\"Preparing for Record Sync\"");
             host.WaitFor("\"CurrentStatus\":\"Uploaded 1/2 Records for [PropertyJob]\"");
             host.WaitFor("\"CurrentStatus\":\"Uploaded 2/2 Records for [PropertyJob]\"");
             var files = Directory.GetFiles(uploads).OrderBy(file => file).ToList();
             Assert.Equal(count, files.Count);
             return files.Select(file => JObject.Load(new JsonTextReader(new StringReader(File.ReadAllText(file))) { DateParseHandling = DateParseHandling.None })).ToList();
+        }
+
+        /// <summary>
+        /// The page's start-up, then the user database that Synchronize opens selected, its tables made
+        /// </summary>
+        static object StartWithUserDatabase(TabletHost host)
+        {
+            host.StartUp();
+            var db = new { DatabaseName = "Melvano_User_C1_7.db", DatabasePath = host.LocalState };
+            TabletHost.Post("SQL/SelectDatabase", JsonConvert.SerializeObject(db));
+            TabletHost.Get("SystemUser/GetUsers");
+            return db;
         }
 
         static void Insert(object db, string model, object record)
