@@ -57,11 +57,11 @@ namespace BackgroundProcess
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            var xxx = new LoadProgress();
-            LoadProgress.Current = xxx;
+            var loadProgress = new LoadProgress();
+            LoadProgress.Current = loadProgress;
             Thread thread = new Thread(ThreadProc);
             thread.Start();
-            System.Windows.Forms.Application.Run(xxx);
+            System.Windows.Forms.Application.Run(loadProgress);
 
             WriteLog("*****************************");
             WriteLog("**** Melvano UWP Integrator - DEV MODE ****");
@@ -107,7 +107,7 @@ namespace BackgroundProcess
                     break;
                 case AppServiceConnectionStatus.Unknown: // Unknown Error has occurred
                     Console.ForegroundColor = ConsoleColor.Red;
-                    WriteLog(string.Format("An unkown error occurred while we were trying to open an AppServiceConnection.", new object[0]));
+                    WriteLog("An unkown error occurred while we were trying to open an AppServiceConnection.");
                     break;
             }
         }
@@ -273,9 +273,9 @@ namespace BackgroundProcess
             }
 
         }
-        private static void RunGenerateDocPreview(String WorkingDirPath, String OutputPath, string LayoutPath, string DataPath)
+        private static void RunGenerateDocPreview(String ExePath, String OutputPath, string LayoutPath, string DataPath)
         {
-            Documents.Run(WorkingDirPath, OutputPath, LayoutPath, DataPath);
+            Documents.Run(ExePath, OutputPath, LayoutPath, DataPath);
         }
 
         private static void WriteLog(string Message)
