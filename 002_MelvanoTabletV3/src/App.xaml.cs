@@ -95,8 +95,7 @@ namespace Melvano.TabletV3
                 try
                 {
                     string param = Helper.FromBase64String(data);
-                    var sketchData = new Dictionary<string, object>();
-                    sketchData = ObjectMapper.JsonToObject<Dictionary<string, object>>(param);
+                    var sketchData = ObjectMapper.JsonToObject<Dictionary<string, object>>(param);
 
                     string mrsCode = "";
                     string targetPath = FileSystem.AppDataDirectory + "/deeplink.txt";

@@ -181,8 +181,7 @@ namespace Melvano.TabletV3
         /// </summary>
         void webviewNavigated(object sender, WebNavigatedEventArgs e)
         {
-            string inURL = e.Url;
-            AddressBar.Text = inURL;
+            AddressBar.Text = e.Url;
               if (Device.RuntimePlatform != Device.iOS)
             {
                 loadingBar.IsRunning = false;
@@ -291,9 +290,8 @@ namespace Melvano.TabletV3
                         }
                     case "Synchronize":
                         {
-                            SyncRequest syncData = new SyncRequest();
                             //NativeRequest.Parameter is COMPLEX object, so first convert to dictionary, then object
-                            syncData = ObjectMapper.DictionaryToObject<SyncRequest>(ObjectMapper.ObjectToDictionary(requestData.Parameter));
+                            SyncRequest syncData = ObjectMapper.DictionaryToObject<SyncRequest>(ObjectMapper.ObjectToDictionary(requestData.Parameter));
                             // For example, CompanyCode "C1" and UserID 7 give
                             // "Melvano_User_C1_7.db". SyncPrepare is called before SyncStart,
                             // both on the main thread.
@@ -313,19 +311,17 @@ namespace Melvano.TabletV3
                         }
                     case "LaunchFile":
                         {
-                            FileDataRequest syncData = new FileDataRequest();
                             //NativeRequest.Parameter is OBJECT, so first convert to dictionary, then object
-                            syncData = ObjectMapper.DictionaryToObject<FileDataRequest>(ObjectMapper.ObjectToDictionary(requestData.Parameter));
-                            LaunchFile(syncData.FilePath);
+                            FileDataRequest fileData = ObjectMapper.DictionaryToObject<FileDataRequest>(ObjectMapper.ObjectToDictionary(requestData.Parameter));
+                            LaunchFile(fileData.FilePath);
                             break;
                         }
                     // Handled the same way as LaunchFile.
                     case "LaunchFile_iOS":
                         {
-                            FileDataRequest syncData = new FileDataRequest();
                             //NativeRequest.Parameter is OBJECT, so first convert to dictionary, then object
-                            syncData = ObjectMapper.DictionaryToObject<FileDataRequest>(ObjectMapper.ObjectToDictionary(requestData.Parameter));
-                            LaunchFile(syncData.FilePath);
+                            FileDataRequest fileData = ObjectMapper.DictionaryToObject<FileDataRequest>(ObjectMapper.ObjectToDictionary(requestData.Parameter));
+                            LaunchFile(fileData.FilePath);
                             break;
                         }
 
