@@ -36,9 +36,8 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
         public void LoadRootFile(String Filename)
         {
             String BaseFilepath = AppLocalServer.BoundFilePath;
-            String basepath = "";
 
-            String path = @"" + Filename;
+            String path = Filename;
             String expectedfilepath = BaseFilepath + "/" + path;
 
             if (IsInsideFolder(BaseFilepath, expectedfilepath) && File.Exists(expectedfilepath))
@@ -70,7 +69,6 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
         public void LoadAttachmentFile(string UserFolder, string SourceTable, string SourceTableID, string AttachmentFile)
         {
             String BaseFilepath = AppLocalServer.BoundFilePath;
-            String basepath = "";
 
             String path = @"Profiles/" + UserFolder + "/Attachments/" + SourceTable + "/" + SourceTableID + "/" + AttachmentFile;
             String expectedfilepath = BaseFilepath + "/" + path;
@@ -103,7 +101,6 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
         public void LoadAttachmentBrand(string UserFolder, int BrandID, string AttachmentFile)
         {
             String BaseFilepath = AppLocalServer.BoundFilePath;
-            String basepath = "";
 
             String path = @"Profiles/" + UserFolder + "/Attachments/Brand/" + BrandID + "/" + AttachmentFile;
             String expectedfilepath = BaseFilepath + "/" + path;
@@ -419,7 +416,6 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
         public void LoadReportAttachmentFile(string UserFolder, string SourceTable, string SourceTableID, string AttachmentFile)
         {
             String BaseFilepath = AppLocalServer.BoundFilePath;
-            String basepath = "";
 
             String path = @"Profiles/" + UserFolder + "/Attachments/" + SourceTable + "/" + SourceTableID + "/" + AttachmentFile;
             String expectedfilepath = BaseFilepath + "/" + path;
@@ -453,7 +449,6 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
         public void LoadReportTemplateFile(string UserFolder, string Filename)
         {
             String BaseFilepath = AppLocalServer.BoundFilePath;
-            String basepath = "";
 
             String path = @"Profiles/" + UserFolder + "/Reports/" + Filename;
             String expectedfilepath = BaseFilepath + "/" + path;
@@ -488,7 +483,6 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
         public void LoadJsonSource()
         {
             String BaseFilepath = AppLocalServer.BoundFilePath;
-            String basepath = "";
 
             String expectedfilepath = BaseFilepath + "/JSON_SOURCE.json";
 
@@ -534,44 +528,44 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
 
         private String TranslateWebContentType(String Filename)
         {
-            String basepath = null;
+            String contentType = null;
 
             switch (System.IO.Path.GetExtension(Filename).ToLower())
             {
                 case @".jpg":
                 case @".jpeg":
-                    basepath = @"image/jpeg";
+                    contentType = @"image/jpeg";
                     break;
                 case @".gif":
-                    basepath = @"image/gif";
+                    contentType = @"image/gif";
                     break;
                 case @".png":
-                    basepath = @"image/png";
+                    contentType = @"image/png";
                     break;
                 case @".json":
-                    basepath = @"application/json";
+                    contentType = @"application/json";
                     break;
                 case @".js":
-                    basepath = @"text/javascript";
+                    contentType = @"text/javascript";
                     break;
                 case @".css":
-                    basepath = @"text/css";
+                    contentType = @"text/css";
                     break;
                 case @".pdf":
-                    basepath = @"application/pdf";
+                    contentType = @"application/pdf";
                     break;
                 case @".txt":
-                    basepath = @"text/plain";
+                    contentType = @"text/plain";
                     break;
                 case @".html":
-                    basepath = @"text/html";
+                    contentType = @"text/html";
                     break;
                 case @".mrt":
-                    basepath = @"application/xml";
+                    contentType = @"application/xml";
                     break;
             }
 
-            return basepath;
+            return contentType;
         }
     }
 }
