@@ -239,7 +239,7 @@ namespace Melvano.TabletV3.Shared
         /* Fetch a collection of PropertyJob that need to be updated */
         private List<PropertyJob> GetPropertyJobsForSync()
         {
-            String pqrs = "SELECT pj.* " +
+            String query = "SELECT pj.* " +
                       "FROM PropertyJob pj " +
                       "INNER JOIN Property p2 ON p2.ID = pj.PropertyID " +
                       "where (exists(select ID from Property where ID=pj.PropertyID and (ID < 0 OR Modified > LastSyncDate)) " +
@@ -264,7 +264,7 @@ namespace Melvano.TabletV3.Shared
                       "or (pj.LocalJob = 0 and pj.Status = 0)) " +
                       "order by pj.LocalJob DESC, pj.status DESC";
 
-            List<PropertyJob> pjobs = Manager.ExecuteQuery<PropertyJob>(pqrs, new Dictionary<string, object>() { });
+            List<PropertyJob> pjobs = Manager.ExecuteQuery<PropertyJob>(query, new Dictionary<string, object>() { });
 
             return pjobs;
         }
