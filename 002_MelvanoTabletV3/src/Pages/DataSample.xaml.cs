@@ -37,8 +37,7 @@ namespace Melvano.TabletV3.Pages
             {
                 SystemUserController userService = new SystemUserController();
                 var users = await userService.GetUsers();
-                string test = $"Results: {users.Count}";
-                System.Diagnostics.Debug.Print(test);
+                System.Diagnostics.Debug.Print($"Results: {users.Count}");
                 // Selection is cleared before the new list replaces the old one.
                 blobCollectionView.SelectedItem = null;
                 blobCollectionView.ItemsSource = users;

@@ -8,9 +8,7 @@ namespace Melvano.TabletV3.Utilities
         /// <returns>Always null</returns>
         public static byte[] ResizeImage()
         {
-            byte[] return_byte = null;
-
-            return return_byte;
+            return null;
         }
     }
 }

@@ -100,16 +100,14 @@ namespace Melvano.TabletV3.Utilities
         private void CleanupLogs()
         {
             string[] files = Directory.GetFiles(_filePath, _instanceName + "*.log");
-            string tmp = "";
             DateTime creation = new DateTime();
             foreach (string file in files)
             {
-                tmp = file;
-                creation = File.GetCreationTime(tmp);
+                creation = File.GetCreationTime(file);
 
                 if ((DateTime.Now.Date - creation.Date).TotalDays >= 120) //Delete everything older than 120 days
                 {
-                    File.Delete(tmp);
+                    File.Delete(file);
                 }
             }
         }
