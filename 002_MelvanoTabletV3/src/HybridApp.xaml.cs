@@ -382,9 +382,9 @@ namespace Melvano.TabletV3
         /// </summary>
         public async void AccessCamera()
         {
-            DeviceFeaturesHelper _deviceFeaturesHelper = new DeviceFeaturesHelper();
+            DeviceFeaturesHelper deviceFeaturesHelper = new DeviceFeaturesHelper();
             // Take photo and store it.
-            var photoPath = await _deviceFeaturesHelper.TakePhoto(this);
+            var photoPath = await deviceFeaturesHelper.TakePhoto(this);
 
             // Make the native call
             if (photoPath != null)

@@ -29,7 +29,6 @@ namespace  Melvano.TabletV3.EmbeddedWS
 
         public static void StartLocalAppServer()
         {
-            String DBServerURL = "http://*:9696";
             BoundDatabasePath = MelvanoApp.Instance.AppDataFilePath;
             BoundFilePath = MelvanoApp.Instance.AppDataFilePath;
             BoundAppPath = MelvanoApp.Instance.AppInstallationPath;

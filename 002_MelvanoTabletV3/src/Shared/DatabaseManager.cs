@@ -374,7 +374,6 @@ namespace Melvano.TabletV3.Shared
                 var ObjectDictionary                                    = ObjectMapper.ObjectToDictionary(IncomingRecord);
                 var ColumnList                                          = new List<string>();
                 var ParamList                                           = new Dictionary<string, object>();
-                var RemoveList                                          = new List<string>(){"ModifiedDeviceID", "SortOrderImport"};
                 if(ObjectDictionary.ContainsKey("ModifiedDeviceID"))
                 {
                     ObjectDictionary.Remove("ModifiedDeviceID");
@@ -809,8 +808,7 @@ namespace Melvano.TabletV3.Shared
                         RetVal = SQLManager.ExecuteQuery<TermsAndConditionListVM>(QueryString, Parameters);  
                         break;
                 }
-                var sqlDS = DateTime.Now.ToString();
-                Debug.WriteLine(sqlDS);
+                Debug.WriteLine(DateTime.Now.ToString());
                 return RetVal;
             }
             catch (Exception ex)

@@ -28,7 +28,7 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
         [Route(EmbedIO.HttpVerbs.Get, "/FileSystem/GetStoragePath")]
         public string GetStoragePath()
         {
-            return AppLocalServer.BoundFilePath.Replace("\\", "/"); ;
+            return AppLocalServer.BoundFilePath.Replace("\\", "/");
         }
 
         [Route(EmbedIO.HttpVerbs.Get, "/FileSystem/GetDatabasePath")]
@@ -475,8 +475,8 @@ namespace Melvano.TabletV3.EmbeddedWS.Controllers
 		private void client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
 		{
 			Device.BeginInvokeOnMainThread(() => {
-				double bytesIn = double.Parse(e.BytesReceived.ToString());
-				double totalBytes = double.Parse(e.TotalBytesToReceive.ToString());
+				double bytesIn = e.BytesReceived;
+				double totalBytes = e.TotalBytesToReceive;
 				double percentage = bytesIn / totalBytes * 100;
              	HybridApp.Instance.ExecuteScript("AppContext.displayprogress({Stage:11,CurrentStatus:'Downloading Package...',ProgressCurrent:"+bytesIn.ToString()+",ProgressTotal:"+totalBytes.ToString()+"});");
 			});
