@@ -105,8 +105,6 @@ namespace Melvano.XamarinTablet.UWP
             XmlNodeList toastTextElements = toastXml.GetElementsByTagName("text");
             toastTextElements[0].AppendChild(toastXml.CreateTextNode(message));
 
-            XmlNodeList toastImageAttribute = toastXml.GetElementsByTagName("image");
-
             IXmlNode toastNode = toastXml.SelectSingleNode("/toast");
             (toastNode as XmlElement).SetAttribute("duration", "short");
 
