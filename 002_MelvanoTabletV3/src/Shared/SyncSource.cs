@@ -134,10 +134,7 @@ namespace Melvano.TabletV3.Shared
             {
                 /* The upload failed: the sync stops here and the page is told why */
                 SyncStatus.FailureReason = ex.Message;
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    HybridApp.Instance.UISyncProgress(SyncStatus);
-                });
+                HybridApp.Instance.UISyncProgress(SyncStatus);
                 return;
             }
 
